@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 
 internal class PatchData
@@ -54,5 +56,37 @@ internal class PatchData
             data.Files.Add(fe);
         }
         return data;
+    }
+
+    // Rebuilds each file of the current folder in order, checking its size and SHA-256 before and after.
+    public void Apply()
+    {
+        SHA256 sha = SHA256.Create();
+        foreach (FileEntry fe in Files)
+        {
+            byte[] orig = File.ReadAllBytes(fe.Name);
+            if (orig.Length != fe.OrigSize || !sha.ComputeHash(orig).SequenceEqual(fe.OrigSha))
+            {
+                throw new Exception("Fichier non reconnu : " + fe.Name);
+            }
+            MemoryStream res = new MemoryStream();
+            foreach (long[] op in fe.Ops)
+            {
+                if (op[0] == 0)
+                {
+                    res.Write(orig, (int)op[1], (int)op[2]);
+                }
+                else
+                {
+                    res.WriteByte(fe.Lit[op[1]]);
+                }
+            }
+            byte[] result = res.ToArray();
+            if (result.Length != fe.NewSize || !sha.ComputeHash(result).SequenceEqual(fe.NewSha))
+            {
+                throw new Exception("Échec du patch : " + fe.Name);
+            }
+            File.WriteAllBytes(fe.Name, result);
+        }
     }
 }
