@@ -30,7 +30,7 @@ internal class PatcherForm : Form
         {
             PatchData.Load(new MemoryStream(File.ReadAllBytes("patch.glfr"))).Apply();
             Status = "Patch appliqué.";
-            Button.Enabled = false;
+            Button.Enabled = Button.Hover = false;
         }
         catch (Exception e)
         {
