@@ -58,7 +58,7 @@ internal class PatchData
         return data;
     }
 
-    // Rebuilds each file of the current folder in order, checking its size and SHA-256 before and after.
+    // Rebuilds each file in order, checking its size and SHA-256 before and after.
     public void Apply()
     {
         SHA256 sha = SHA256.Create();
