@@ -6,7 +6,7 @@ internal class FancyButton
     /// <summary>
     /// The button's on-screen area, used for drawing it and for hit tests.
     /// </summary>
-    public Rectangle R;
+    public Rectangle Bounds;
     public string Text;
     public Color Top, Bottom, Outline, Ink;
     public float Size = 15f;

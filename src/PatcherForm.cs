@@ -14,7 +14,7 @@ internal class PatcherForm : Form
     {
         Text = "Patcher";
         ClientSize = new Size(360, 140);
-        Button = new FancyButton { R = new Rectangle(110, 60, 140, 44), Text = "Patcher", Click = Patch,
+        Button = new FancyButton { Bounds = new Rectangle(110, 60, 140, 44), Text = "Patcher", Click = Patch,
             Top = Color.LightSkyBlue, Bottom = Color.SteelBlue, Outline = Color.Navy, Ink = Color.White };
     }
 
@@ -46,20 +46,20 @@ internal class PatcherForm : Form
         {
             return;
         }
-        using (LinearGradientBrush fill = new LinearGradientBrush(b.R, b.Top, b.Bottom, b.Down ? 270f : 90f))
+        using (LinearGradientBrush fill = new LinearGradientBrush(b.Bounds, b.Top, b.Bottom, b.Down ? 270f : 90f))
         using (Pen pen = new Pen(b.Outline, b.Hover ? 3f : 1f))
         using (Font font = new Font(Font.FontFamily, b.Size))
         {
-            e.Graphics.FillRectangle(fill, b.R);
-            e.Graphics.DrawRectangle(pen, b.R);
-            TextRenderer.DrawText(e.Graphics, b.Text, font, b.R, b.Enabled ? b.Ink : Color.Gray,
+            e.Graphics.FillRectangle(fill, b.Bounds);
+            e.Graphics.DrawRectangle(pen, b.Bounds);
+            TextRenderer.DrawText(e.Graphics, b.Text, font, b.Bounds, b.Enabled ? b.Ink : Color.Gray,
                 TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter);
         }
     }
 
     protected override void OnMouseMove(MouseEventArgs e)
     {
-        Button.Hover = Button.Visible && Button.Enabled && Button.R.Contains(e.Location);
+        Button.Hover = Button.Visible && Button.Enabled && Button.Bounds.Contains(e.Location);
         Invalidate();
     }
 
@@ -71,7 +71,7 @@ internal class PatcherForm : Form
 
     protected override void OnMouseUp(MouseEventArgs e)
     {
-        if (Button.Down && Button.R.Contains(e.Location))
+        if (Button.Down && Button.Bounds.Contains(e.Location))
         {
             Button.Click();
         }

@@ -16,7 +16,7 @@ internal class Tests : PatcherForm
 
     void Press()
     {
-        MouseEventArgs m = new MouseEventArgs(MouseButtons.Left, 1, Button.R.X + 5, Button.R.Y + 5, 0);
+        MouseEventArgs m = new MouseEventArgs(MouseButtons.Left, 1, Button.Bounds.X + 5, Button.Bounds.Y + 5, 0);
         OnMouseMove(m);
         OnMouseDown(m);
         OnMouseUp(m);
